@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+
+/// <summary>
+/// Scene that loads straight into MainScene as soon as it starts.
+/// </summary>
+public class Loading : MonoBehaviour
+{
+    void Start()
+    {
+
+        SceneManager.LoadScene("MainScene");
+    }
+
+}
