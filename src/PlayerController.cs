@@ -1,7 +1,6 @@
 using System.Collections;
 using Invector;
 using Invector.CharacterController;
-using StaticGlobal;
 using UnityEngine;
 
 /// <summary>
