@@ -3,14 +3,14 @@ using UnityEngine.SceneManagement;
 
 
 /// <summary>
-/// Scene that loads straight into MainScene as soon as it starts.
+/// Scene that loads straight into MainMenu as soon as it starts.
 /// </summary>
 public class Loading : MonoBehaviour
 {
     void Start()
     {
 
-        SceneManager.LoadScene("MainScene");
+        SceneManager.LoadScene("MainMenu");
     }
 
 }
