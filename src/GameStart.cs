@@ -39,9 +39,9 @@ public class GameStart : MonoBehaviour
 
     void Update()
     {
-        // GetKey is true every frame the key is held, so Exit runs again each frame until it is
-        // released.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the back button goes down, so one press runs Exit
+        // once however long it is held.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Exit();
         }

@@ -149,7 +149,7 @@ namespace UnityEngine
     {
         internal static KeyCode? held;
 
-        public static bool GetKey(KeyCode key) => held == key;
+        public static bool GetKeyDown(KeyCode key) => held == key;
     }
 
     public class WaitForSeconds
