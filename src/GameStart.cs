@@ -21,9 +21,10 @@ public class GameStart : MonoBehaviour
     void Start()
     {
         Time.timeScale = 1;
-        // The toggle begins as sound on, but AudioListener.volume is not reset here, so after
-        // returning to the menu a muted game shows the on sprite until it is pressed twice.
-        VolumeTrig = true;
+        // The toggle follows AudioListener.volume, which lasts across scenes, so a game muted
+        // earlier comes back to the menu showing the off sprite.
+        VolumeTrig = AudioListener.volume > 0;
+        VolumeButton.GetComponent<Image>().sprite = VolumeTrig ? VolumeOn : VolumeOff;
         ExitWind.SetActive(false);
         RateWind.SetActive(false);
 
