@@ -50,14 +50,13 @@ public class Host
         {
             case "click":
                 var behaviour = PlayerLoop.Live().FirstOrDefault(b => b.GetType().GetMethod(word[1], Type.EmptyTypes) != null);
-                object result = behaviour?.GetType().GetMethod(word[1], Type.EmptyTypes).Invoke(behaviour, null);
-                if (result is IEnumerator routine)
-                {
-                    behaviour.StartCoroutine(routine);
-                }
                 if (behaviour == null)
                 {
                     Console.WriteLine("nothing here has " + word[1]);
+                }
+                else if (behaviour.GetType().GetMethod(word[1], Type.EmptyTypes).Invoke(behaviour, null) is IEnumerator routine)
+                {
+                    behaviour.StartCoroutine(routine);
                 }
                 break;
             case "key":
@@ -148,7 +147,7 @@ public class Host
         var play = new GameObject("GamePlay").AddComponent<GamePlay>();
         play.players = hero;
         play.Level = Objects("Level", 20);
-        play.pos = Objects("SpawnPoint", 20).Select((o, i) => o.transform).ToArray();
+        play.pos = Objects("SpawnPoint", 20).Select(o => o.transform).ToArray();
         for (int i = 0; i < 20; i++)
         {
             play.pos[i].position = new Vector3(10 * i, 0, 0);
