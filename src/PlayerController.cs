@@ -65,7 +65,7 @@ public class PlayerController : MonoBehaviour
             }
 
             // When not flying this starts a new coroutine every frame; each one clears and hides
-            // the fly buttons after 0.1 s.
+            // the fly buttons after 0.1 s, unless the hero is flying again by then.
             StartCoroutine(IWaitButtons());
             rightFlame.SetActive(false);
             leftFlame.SetActive(false);
@@ -76,6 +76,10 @@ public class PlayerController : MonoBehaviour
     IEnumerator IWaitButtons()
     {
         yield return new WaitForSeconds(0.1f);
+        if (GetComponent<vThirdPersonController>().isFlying == true)
+        {
+            yield break;
+        }
         for (int i = 0; i < FlyButtons.Length; i++)
         {
             // The button is set back to its released state before it is hidden, so a press held

@@ -255,6 +255,12 @@ public class GameTests
         Assert.All(player.FlyButtons, button => Assert.False(button.activeSelf));
         Assert.False(handler.pressed);
 
+        // Taking off within 0.1 s of the last grounded frame keeps the fly button held.
+        Run("set vThirdPersonController.isFlying true");
+        handler.pressed = true;
+        Run("wait 0.1");
+        Assert.True(handler.pressed);
+
         Said();
         Run("click FlyUpSound");
         Assert.Equal("sound flyUp at volume 0.7\n", Said());
