@@ -27,8 +27,6 @@ public class GameStart : MonoBehaviour
         VolumeButton.GetComponent<Image>().sprite = VolumeTrig ? VolumeOn : VolumeOff;
         ExitWind.SetActive(false);
         RateWind.SetActive(false);
-
-        int p = PlayerPrefs.GetInt("TotalScore");
     }
 
 
@@ -117,12 +115,12 @@ public class GameStart : MonoBehaviour
         if (VolumeTrig == true)
         {
             AudioListener.volume = 1;
-            VolumeButton.GetComponent<Image>().sprite = VolumeOn as Sprite;
+            VolumeButton.GetComponent<Image>().sprite = VolumeOn;
         }
         else
         {
             AudioListener.volume = 0;
-            VolumeButton.GetComponent<Image>().sprite = VolumeOff as Sprite;
+            VolumeButton.GetComponent<Image>().sprite = VolumeOff;
         }
 
     }
