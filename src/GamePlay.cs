@@ -210,9 +210,9 @@ public class GamePlay : MonoBehaviour
     {
         Message = s;
         txt_Hint.text = string.Empty;
-        foreach (char S1 in Message.ToCharArray())
+        foreach (char letter in Message.ToCharArray())
         {
-            txt_Hint.text += S1;
+            txt_Hint.text += letter;
             yield return new WaitForSeconds(0.035f);
         }
     }
